@@ -38,7 +38,7 @@ public class ScrollerCharaters : MonoBehaviour
     {
         PlayersTransform = new Transform[Players.Length];
         PlayersImage = new Image[Players.Length];
-        Transform content = Players[0].transform.parent.parent;
+        content = Players[0].transform.parent.parent;
         for (int i = 0; i < Players.Length; i++)
         {
             PlayersTransform[i] = Players[i].transform;
