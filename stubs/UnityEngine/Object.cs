@@ -86,8 +86,15 @@ namespace UnityEngine
             c.gameObject = this;
             if (c is Transform t)
             {
-                components.Remove(transform);
+                Transform old = transform;
+                components.Remove(old);
                 transform = t;
+                if (old != null)
+                {
+                    t.parent = old.parent;
+                    t.localPosition = old.localPosition;
+                    old.parent = null;
+                }
             }
             components.Add(c);
             return c;
