@@ -162,8 +162,8 @@ public class InterfaceManager : MonoBehaviour {
 		blur.enabled = true;
 		// Cycles 0, 1, 2 back to 0 so the video offer repeats every third game over.
 		GlobalData.ShowVideoCount++;
-		// Coins are replaced by the round's total, not added to the stored balance.
-		GlobalData.Coin = RoundCoin;
+		// The round's coins are added to the stored balance.
+		GlobalData.Coin += RoundCoin;
 		if(GlobalData.ShowVideoCount>=3){
 			GlobalData.ShowVideoCount=0;
 		}
