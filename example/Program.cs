@@ -107,8 +107,12 @@ public static class Host
         }
         PlayerController player = UnityEngine.Object.FindObjectOfType<PlayerController>();
         if (player == null) return;
+        Console.WriteLine("platforms: " + string.Join(", ", Engine.Objects.Where(o => o.tag == "Ground").Select(o => FormattableString.Invariant(
+            $"{o.transform.position.x:0.0}..{o.transform.position.x + o.GetComponent<SpriteRenderer>().sprite.bounds.size.x:0.0} at {o.transform.position.y:0.0}"))));
+        foreach (GameObject missile in Engine.Objects.Where(o => o.tag == "Bullet"))
+            Console.WriteLine(FormattableString.Invariant($"missile: ({missile.transform.position.x:0.0}, {missile.transform.position.y:0.0})"));
         Vector2 at = player.transform.position, speed = player.GetComponent<Rigidbody2D>().velocity;
-        Console.WriteLine(FormattableString.Invariant($"player: health {player.Health}, position ({at.x:0.0}, {at.y:0.0}), speed ({speed.x:0.0}, {speed.y:0.0})"));
+        Console.WriteLine(FormattableString.Invariant($"player: {player.HeadImage.sprite.name}, health {player.Health}, position ({at.x:0.0}, {at.y:0.0}), speed ({speed.x:0.0}, {speed.y:0.0})"));
     }
 
     static Sprite Blank(string name, float width, float height)
@@ -275,6 +279,7 @@ public static class Host
         windows.Clear();
         Camera camera = MakeCamera(7);
         GameObject warning = Make("Warning", camera.gameObject, active: false);
+        windows.Add(warning);
         GameObject canvas = Make("Canvas", null);
         InterfaceManager ui = Make("InterfaceManager", null).AddComponent<InterfaceManager>();
 
@@ -325,7 +330,7 @@ public static class Host
         Button("MainMenu", pause, () => ui.Buttons("MainMenu"));
         ui.SoundImage = Button("Sound", pause, () => ui.Buttons("Sound")).AddComponent<Image>();
         ui._sSprite = new[] { Blank("Sound on", 1, 1), Blank("Sound off", 1, 1) };
-        ui.SoundImage.sprite = ui._sSprite[GlobalData.MusicOn ? 0 : 1];
+        ui.SoundImage.sprite = ui._sSprite[0];
 
         GameObject results = Window("GameOverWindow", canvas);
         ui.RoundCoinGameOver = Label("RoundCoin", results);

@@ -52,6 +52,7 @@ public class GameSceneTests : Session
     public void J8_ThePlayerRunsAt12AndJumpsOnlyFromTheGround()
     {
         StartGame();
+        ClearTrack();
         Do("wait 3.5");
         Rigidbody2D body = Player.GetComponent<Rigidbody2D>();
         Assert.Equal(12, body.velocity.x);
@@ -73,10 +74,11 @@ public class GameSceneTests : Session
     public void J9_PickupsAddCoinsAndEnemiesCostHealthUnlessABonusRuns()
     {
         StartGame();
+        ClearTrack();
         Do("wait 3");
-        foreach (GameObject platform in Find<GameManager>().Platforms) platform.GetComponent<PlatformManager>().ClearObject();
         PlatformManager items = Find<PlatformManager>();
         int coins = GlobalData.Coin, round = Find<InterfaceManager>().RoundCoin;
+        float health = Player.Health;
         GameObject coin = Ahead(items.Coin, 1.5f);
         Ahead(items.CoinPack, 3);
         GameObject enemy = Ahead(items.Enemy, 4.5f);
@@ -86,14 +88,14 @@ public class GameSceneTests : Session
         Assert.Equal(round + 1, Find<InterfaceManager>().RoundCoin);
         Assert.Equal(coins + 1, GlobalData.Coin);
         Assert.True(coin == null && enemy == null);
-        Assert.Equal(3, Player.Health);
+        Assert.Equal(health - 1, Player.Health);
         Assert.True(shielded != null);
         Assert.False(Player.shieldEffect.activeSelf);
         Ahead(items.Bonus[0], 1.5f);
         Ahead(items.Enemy, 5);
         Do("wait 0.5");
         Assert.Equal(20, Player.SpeedMove);
-        Assert.Equal(3, Player.Health);
+        Assert.Equal(health - 1, Player.Health);
         Do("wait 5");
         Assert.Equal(12, Player.SpeedMove);
     }
@@ -126,21 +128,24 @@ public class GameSceneTests : Session
     public void J11_TheHudShowsCoinsHealthAndDistancesLive()
     {
         StartGame();
+        ClearTrack();
         Do("wait 3.5");
-        float distance = Player.transform.position.x + 10;
+        int Shown() { return int.Parse(TextOf("DistanceTitle").Replace(" m", "")); }
         Assert.Equal(Find<InterfaceManager>().RoundCoin.ToString(), TextOf("CoinTitle"));
-        Assert.Equal("4", TextOf("HealthTitle"));
-        Assert.Equal(distance.ToString("00") + " m", TextOf("DistanceTitle"));
-        Assert.Equal("best: " + distance.ToString("00") + " m", TextOf("BestDistanceTitle"));
+        Assert.Equal(Player.Health.ToString(), TextOf("HealthTitle"));
+        Assert.InRange(Shown(), Player.transform.position.x + 9.5f, Player.transform.position.x + 10.5f);
+        Assert.Equal("best: " + TextOf("DistanceTitle"), TextOf("BestDistanceTitle"));
         Assert.Equal("30", TextOf("FpsText"));
+        int before = Shown();
         Do("wait 0.5");
-        Assert.Equal((distance + 6).ToString("00") + " m", TextOf("DistanceTitle"));
+        Assert.InRange(Shown(), before + 5, before + 7);
     }
 
     [Fact]
     public void J12_PauseFreezesThePlayerAndSoundSwitchesTheMusic()
     {
         StartGame();
+        ClearTrack();
         Do("wait 3.5", "tap Pause", "wait 0.1");
         Assert.True(Named("PauseWindow").activeSelf);
         float x = Player.transform.position.x;

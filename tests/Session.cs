@@ -81,6 +81,13 @@ public abstract class Session : IDisposable
         }, seconds);
     }
 
+    /// <summary>Removes the random items from every platform: only those a test places are met.</summary>
+    protected static void ClearTrack()
+    {
+        foreach (GameObject platform in Engine.Objects.Where(o => o.GetComponent<PlatformManager>() != null))
+            platform.GetComponent<PlatformManager>().ClearObject();
+    }
+
     /// <summary>Places a copy of the prefab on the player's way, dx ahead.</summary>
     protected static GameObject Ahead(GameObject prefab, float dx)
     {
