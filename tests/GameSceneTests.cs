@@ -111,7 +111,7 @@ public class GameSceneTests : Session
         float height = game.Warning.transform.position.y;
         Assert.Equal(Player.transform.position.y, height, 2);
         RunJumping(() => Engine.Objects.Any(o => o.name == "Bullet(Clone)"), 3.1f);
-        Assert.InRange(Count("Shoot"), 1, 1);
+        Assert.Equal(1, Count("Shoot"));
         GameObject missile = Engine.Objects.First(o => o.name == "Bullet(Clone)");
         Assert.Equal(height, missile.transform.position.y, 2);
         float start = missile.transform.position.x;
