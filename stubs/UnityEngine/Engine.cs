@@ -65,7 +65,7 @@ namespace UnityEngine
             keyPressed = null;
             foreach (MonoBehaviour b in Live())
             {
-                if (!b.awake) { b.awake = true; Send(b, "Awake"); }
+                Wake(b);
                 if (!b.started) { b.started = true; Send(b, "Start"); }
             }
             foreach (MonoBehaviour b in Live()) Send(b, "FixedUpdate");
@@ -104,11 +104,17 @@ namespace UnityEngine
                 if (c is MonoBehaviour b && !b.destroyed) Send(b, name, arg);
         }
 
+        // Awake runs once for each behaviour.
+        static void Wake(MonoBehaviour b)
+        {
+            if (!b.awake) { b.awake = true; Send(b, "Awake"); }
+        }
+
         internal static void AwakeAll(GameObject go)
         {
             if (!go.activeInHierarchy) return;
             foreach (Component c in go.components.ToArray())
-                if (c is MonoBehaviour b && !b.awake) { b.awake = true; Send(b, "Awake"); }
+                if (c is MonoBehaviour b) Wake(b);
             foreach (Transform child in go.transform.children.ToArray()) AwakeAll(child.gameObject);
         }
 
@@ -162,7 +168,7 @@ namespace UnityEngine
             activeScene = sceneToLoad;
             sceneToLoad = null;
             Builders[activeScene]();
-            foreach (MonoBehaviour b in Live()) { b.awake = true; Send(b, "Awake"); }
+            foreach (MonoBehaviour b in Live()) Wake(b);
         }
     }
 

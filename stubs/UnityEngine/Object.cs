@@ -38,7 +38,10 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Component
         {
             foreach (GameObject go in Engine.objects)
-                if (!go.destroyed && go.activeInHierarchy && go.GetComponent<T>() != null) return go.GetComponent<T>();
+            {
+                T found = go.GetComponent<T>();
+                if (found != null && go.activeInHierarchy) return found;
+            }
             return null;
         }
 
