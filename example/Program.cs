@@ -173,7 +173,7 @@ public static class Host
         return new[] { Make("Music", null).AddComponent<AudioSource>() };
     }
 
-    static void Ads()
+    static Admob_Runner Ads()
     {
         Admob_Runner ads = Make("Ads", null).AddComponent<Admob_Runner>();
         ads._bannerId = "banner-unit";
@@ -181,6 +181,7 @@ public static class Host
         ads._videoId = "rewarded-unit";
         GameObject analytics = Make("Analytics", null);
         analytics.AddComponent<GoogleAnal>().Gav4 = analytics.AddComponent<GoogleAnalyticsV4>();
+        return ads;
     }
 
     static void BuildMain()
@@ -189,6 +190,7 @@ public static class Host
         Camera camera = MakeCamera(5);
         GameObject canvas = Make("Canvas", null);
         MainManager main = Make("MainManager", null).AddComponent<MainManager>();
+        Admob_Runner ads = Ads();
 
         GameObject coinTitle = Make("CoinTitle", canvas);
         coinTitle.AddComponent<Animator>();
@@ -196,7 +198,7 @@ public static class Host
         GameObject play = Button("Play", canvas, main.BuyAndPlay);
         GameObject openAds = Button("WatchVideo", canvas, () => main.OtherButtons("WatchVideo"));
         GameObject video = Window("VideoWindows", canvas);
-        Button("ShowVideo", video, () => UnityEngine.Object.FindObjectOfType<Admob_Runner>().ShowRewardedVideo());
+        Button("ShowVideo", video, ads.ShowRewardedVideo);
         Button("CloseVideoWindows", video, () => main.OtherButtons("CloseVideoWindows"));
         GameObject loading = Window("LoadingWindows", canvas);
         Label("Loading", loading).text = "Loading...";
@@ -226,7 +228,6 @@ public static class Host
             return button;
         });
 
-        Ads();
         Make("Push", null).AddComponent<OneSignal_Runner>()._appId = "push-app-id";
         GameObject moreGames = Make("MoreGames", canvas);
         MyADS myAds = moreGames.AddComponent<MyADS>();
@@ -282,6 +283,7 @@ public static class Host
         windows.Add(warning);
         GameObject canvas = Make("Canvas", null);
         InterfaceManager ui = Make("InterfaceManager", null).AddComponent<InterfaceManager>();
+        Admob_Runner ads = Ads();
 
         GameObject[] items = { Prefab("Coin", "Coin"), Prefab("CoinPack", "CoinPack"), Prefab("Enemy", "Enemy", 0.8f, 0.8f) };
         GameObject[] bonus = { Prefab("BonusSpeed", "Bonus speed"), Prefab("BonusShield", "Bonus shield") };
@@ -343,12 +345,11 @@ public static class Host
         VideoAdsManager videoAds = watch.AddComponent<VideoAdsManager>();
         videoAds.TimerTitle = Make("Timer", watch).AddComponent<Slider>();
         videoAds._intrManager = ui;
-        Button("ShowVideo", watch, () => UnityEngine.Object.FindObjectOfType<Admob_Runner>().ShowRewardedVideo());
+        Button("ShowVideo", watch, ads.ShowRewardedVideo);
         Button("NoThanks", watch, ui.OpenGameOver);
 
         ui.Windows = new[] { pause, results, watch };
         ui.blur = camera.GetComponent<Blur>();
         ui.BlackPanel = Make("BlackPanel", canvas).AddComponent<Animator>();
-        Ads();
     }
 }
