@@ -31,6 +31,7 @@ public class Admob_Runner : MonoBehaviour {
     }
     void RequestInterstitial()
     {
+        if (interstitial != null) interstitial.Destroy();
         interstitial = new InterstitialAd(_interstitialId);
         interstitial.OnAdClosed += InterstitialHandelClosed;
 
@@ -44,9 +45,14 @@ public class Admob_Runner : MonoBehaviour {
         AdRequest request = new AdRequest.Builder().Build();
         videoView.LoadAd(request, _videoId);
         // Removing before adding keeps a single reward handler on the shared rewarded video
-        // instance, however often it reloads.
+        // instance, however often it reloads; OnDestroy removes it when the scene goes.
         videoView.OnAdRewarded -= VideoHandelReward;
         videoView.OnAdRewarded += VideoHandelReward;
+    }
+    void OnDestroy()
+    {
+        if (bannerView != null) bannerView.Destroy();
+        RewardBasedVideoAd.Instance.OnAdRewarded -= VideoHandelReward;
     }
     void InterstitialHandelClosed(object sender, System.EventArgs args)
     {

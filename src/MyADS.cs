@@ -25,9 +25,12 @@ public class MyADS : MonoBehaviour {
 
 		// wwwIcon and sprite are paired by index, so sprite needs at least as many entries.
 		for(int i =0; i< wwwIcon.Length; i++){
-		WWW www = new WWW(wwwIcon[i]);
+		using(WWW www = new WWW(wwwIcon[i])){
 		
 		yield return www;
+		
+		// A failed download leaves its slot as it is.
+		if(!string.IsNullOrEmpty(www.error)) continue;
 		
 		// Assumes each texture is at least 512 by 512, since the sprite rectangle is fixed to that
 		// size.
@@ -37,6 +40,7 @@ public class MyADS : MonoBehaviour {
 		sprite[i].gameObject.GetComponent<Animator>().Play("ImageMoreGames");
 			
 			
+		}
 		}
 		
 	}

@@ -38,10 +38,10 @@ public class PlatformManager : MonoBehaviour {
 		for(int c=0; c < points.childCount; c++){
 
 			// Drops each spawn point to 1 unit above the surface hit below it, but only when that
-			// surface is this platform, matched by name.
+			// surface is this platform, matched by name. A point with nothing below it stays.
 			RaycastHit2D _hit = Physics2D.Raycast(points.GetChild(c).position,Vector2.down);
 
-			if(_hit.collider.gameObject.name.Equals(gameObject.name)){
+			if(_hit.collider != null && _hit.collider.gameObject.name.Equals(gameObject.name)){
 
 				points.GetChild(c).position = new Vector2(_hit.point.x,_hit.point.y + 1f);
 			}

@@ -321,12 +321,13 @@ public class PlayerController : MonoBehaviour
 
     }
     /// <summary>
-    /// This plays the break animation, then hides the shield after 0.25 s.
+    /// This plays the break animation, then hides the shield after 0.25 s unless a new one was
+    /// picked up meanwhile.
     /// </summary>
     IEnumerator CloseShield()
     {
         shieldEffect.GetComponent<Animator>().Play("Shild bonus crash");
         yield return new WaitForSeconds(0.25f);
-        shieldEffect.SetActive(false);
+        shieldEffect.SetActive(IsShield);
     }
 }

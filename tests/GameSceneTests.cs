@@ -46,6 +46,20 @@ public class GameSceneTests : Session
         RunJumping(() => game.Platforms[0].transform.position.x > 200);
         Assert.All(old, item => Assert.True(item == null));
         for (int i = 0; i < points.childCount; i++) Assert.Equal(1, points.GetChild(i).childCount);
+
+        // A point with nothing below it stays where it is; the others still drop.
+        GameObject ledge = new GameObject("Ledge");
+        ledge.transform.position = new Vector3(-50, 0, 0);
+        ledge.AddComponent<BoxCollider2D>();
+        GameObject spots = new GameObject("Points"), over = new GameObject("Point"), beyond = new GameObject("Point");
+        spots.transform.parent = ledge.transform;
+        beyond.transform.parent = over.transform.parent = spots.transform;
+        beyond.transform.position = new Vector3(-60, 3, 0);
+        over.transform.position = new Vector3(-50, 3, 0);
+        ledge.AddComponent<PlatformManager>();
+        Do("wait 0.1");
+        Assert.Equal(3, beyond.transform.position.y);
+        Assert.Equal(1.5f, over.transform.position.y, 3);
     }
 
     [Fact]

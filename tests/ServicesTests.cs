@@ -26,6 +26,7 @@ public class ServicesTests : Session
         Do("tap Play", "wait 0.6");
         Assert.Equal("Game", Scene());
         Assert.Equal(1, Count("Banner banner-unit shown at Bottom"));
+        Assert.Equal(1, Count("Banner banner-unit removed"));
     }
 
     [Fact]
@@ -57,7 +58,8 @@ public class ServicesTests : Session
                 {
                     NetworkStream stream = client.GetStream();
                     asked.Add(new StreamReader(stream).ReadLine());
-                    byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 4\r\nConnection: close\r\n\r\nicon");
+                    byte[] reply = Encoding.ASCII.GetBytes(i == 0 ? "HTTP/1.1 200 OK\r\nContent-Length: 4\r\nConnection: close\r\n\r\nicon"
+                        : "HTTP/1.1 404 Not Found\r\nContent-Length: 9\r\nConnection: close\r\n\r\nnot found");
                     stream.Write(reply, 0, reply.Length);
                 }
         });
@@ -67,12 +69,14 @@ public class ServicesTests : Session
         Assert.True(serving.Wait(5000));
         server.Stop();
         Assert.Equal(new[] { "GET /one.png HTTP/1.1", "GET /two.png HTTP/1.1" }, asked);
-        foreach (Image icon in Find<MyADS>().sprite)
-        {
-            Assert.NotNull(icon.sprite);
-            Assert.Equal(Color.white, icon.color);
-            Assert.Equal("ImageMoreGames", icon.GetComponent<Animator>().state);
-        }
+        Image[] icons = Find<MyADS>().sprite;
+        Assert.NotNull(icons[0].sprite);
+        Assert.Equal(Color.white, icons[0].color);
+        Assert.Equal("ImageMoreGames", icons[0].GetComponent<Animator>().state);
+        // The failed download leaves its slot hidden.
+        Assert.Null(icons[1].sprite);
+        Assert.Equal(0, icons[1].color.a);
+        Assert.Null(icons[1].GetComponent<Animator>().state);
         Do("tap MoreGames");
         Assert.Equal(1, Count("OpenURL: " + Host.MoreGamesLink));
     }

@@ -38,6 +38,7 @@ namespace GoogleMobileAds.Api
         }
 
         public void LoadAd(AdRequest request) { Console.WriteLine("Banner " + adUnitId + " shown at " + position); }
+        public void Destroy() { Console.WriteLine("Banner " + adUnitId + " removed"); }
     }
 
     public class InterstitialAd
@@ -50,6 +51,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request) { loaded = true; }
         public bool IsLoaded() { return loaded; }
+        public void Destroy() { loaded = false; }
 
         public void Show()
         {

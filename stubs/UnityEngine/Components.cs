@@ -64,7 +64,7 @@ namespace UnityEngine
     }
 
     /// <summary>Downloads its URL in the background; a coroutine that yields it waits until it is done.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task<byte[]> download;
@@ -85,5 +85,11 @@ namespace UnityEngine
         {
             get { return new Texture2D(0, 0) { bytes = download.IsCompletedSuccessfully ? download.Result : new byte[0] }; }
         }
+
+        /// <summary>Null when the download succeeded, else why it failed.</summary>
+        public string error { get { return download.IsCompletedSuccessfully ? null : download.Exception.InnerException.Message; } }
+
+        // Nothing native is held here.
+        public void Dispose() { }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the game engine's player loop (UnityEngine; not an engine): the loaded scene's
 // objects, the frame (Awake/Start, FixedUpdate, physics, Update, coroutines, end of frame),
-// scenes loaded through the builders the start registers, coroutines, Destroy, and Time,
-// Application, Input, PlayerPrefs (kept in a file), Random and Debug.
+// scenes loaded through the builders the start registers, coroutines, Destroy (and OnDestroy),
+// and Time, Application, Input, PlayerPrefs (kept in a file), Random and Debug.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -147,7 +147,11 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 objects.Remove(go);
-                foreach (Component part in go.components) part.destroyed = true;
+                foreach (Component part in go.components)
+                {
+                    part.destroyed = true;
+                    if (part is MonoBehaviour b && b.awake) Send(b, "OnDestroy");
+                }
                 foreach (Transform child in go.transform.children.ToArray()) Kill(child.gameObject);
                 go.transform.parent = null;
             }
