@@ -66,14 +66,10 @@ public class Admob_Runner : MonoBehaviour {
         switch (SceneManager.GetActiveScene().name)
         {
             case "Main":
-                MainManager mainManager;
-                mainManager = FindObjectOfType<MainManager>();
-                mainManager.OtherButtons("RewardedVideo");
+                FindObjectOfType<MainManager>().OtherButtons("RewardedVideo");
                 break;
             case "Game":
-                InterfaceManager inrfManager;
-                inrfManager = FindObjectOfType<InterfaceManager>();
-                inrfManager.RewardedVideo();
+                FindObjectOfType<InterfaceManager>().RewardedVideo();
                 break;
         }
         

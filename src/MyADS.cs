@@ -34,8 +34,7 @@ public class MyADS : MonoBehaviour {
 		
 		// Assumes each texture is at least 512 by 512, since the sprite rectangle is fixed to that
 		// size.
-		Sprite ImageIc1 = Sprite.Create(www.texture,new Rect(0,0, 512, 512),new Vector2(0.1f, 0.1f));
-		sprite[i].sprite = ImageIc1;
+		sprite[i].sprite = Sprite.Create(www.texture,new Rect(0,0, 512, 512),new Vector2(0.1f, 0.1f));
 		sprite[i].color = Color.white;
 		sprite[i].gameObject.GetComponent<Animator>().Play("ImageMoreGames");
 			

@@ -78,13 +78,12 @@ public class PlayerController : MonoBehaviour
 
     void PauseManager()
     {
-        bool active = true;
         bool pause = GameManager.Pause;
         if (pause == false)
         {
             rigidBody.bodyType = RigidbodyType2D.Dynamic;
         }
-        else if (pause == active)
+        else if (pause == true)
         {
             rigidBody.bodyType = RigidbodyType2D.Static;
         }
@@ -103,7 +102,6 @@ public class PlayerController : MonoBehaviour
     }
     void PlayerMove()
     {
-        bool active = true;
         // While speedTimer runs, the speed is 20, and it falls back to 12 when the timer ends. A
         // pickup sets the timer to 5 seconds.
         if (speedTimer > 0)
@@ -154,7 +152,7 @@ public class PlayerController : MonoBehaviour
                 mainCam.orthographicSize = 6;
             }
         }
-        else if (IsGround == active)
+        else if (IsGround == true)
         {
             rigidBody.velocity = new Vector2(SpeedMove, rigidBody.velocity.y);
             if (correctCamera.x > 0)
@@ -187,11 +185,10 @@ public class PlayerController : MonoBehaviour
     }
     public void PlayerJump()
     {
-        Vector2 jumpEffects = new Vector2(100, 100);
         // A jump is only possible while grounded.
         if (IsGround != false)
         {
-            rigidBody.AddForce(jumpEffects);
+            rigidBody.AddForce(new Vector2(100, 100));
         }
 
     }
