@@ -6,7 +6,7 @@ using Xunit;
 public class GameSceneTests : Session
 {
     [Fact]
-    public void J6_PlatformsAreLaidEndToEndAndTheOneBehindMovesAhead()
+    public void PlatformsAreLaidEndToEndAndTheOneBehindMovesAhead()
     {
         StartGame();
         GameManager game = Find<GameManager>();
@@ -28,7 +28,7 @@ public class GameSceneTests : Session
     }
 
     [Fact]
-    public void J7_SpawnPointsDropOntoTheirPlatformAndRecycledPlatformsLoseTheirItems()
+    public void SpawnPointsDropOntoTheirPlatformAndRecycledPlatformsLoseTheirItems()
     {
         StartGame();
         GameManager game = Find<GameManager>();
@@ -63,7 +63,7 @@ public class GameSceneTests : Session
     }
 
     [Fact]
-    public void J8_ThePlayerRunsAt12AndJumpsOnlyFromTheGround()
+    public void ThePlayerRunsAt12AndJumpsOnlyFromTheGround()
     {
         StartGame();
         ClearTrack();
@@ -85,7 +85,7 @@ public class GameSceneTests : Session
     }
 
     [Fact]
-    public void J9_PickupsAddCoinsAndEnemiesCostHealthUnlessABonusRuns()
+    public void PickupsAddCoinsAndEnemiesCostHealthUnlessABonusRuns()
     {
         StartGame();
         ClearTrack();
@@ -115,7 +115,7 @@ public class GameSceneTests : Session
     }
 
     [Fact]
-    public void J10_PastTheMarkAWarningThenAMissileComesAtThePlayersHeight()
+    public void PastTheMarkAWarningThenAMissileComesAtThePlayersHeight()
     {
         StartGame();
         GameManager game = Find<GameManager>();
@@ -139,7 +139,7 @@ public class GameSceneTests : Session
     }
 
     [Fact]
-    public void J11_TheHudShowsCoinsHealthAndDistancesLive()
+    public void TheHudShowsCoinsHealthAndDistancesLive()
     {
         StartGame();
         ClearTrack();
@@ -156,7 +156,7 @@ public class GameSceneTests : Session
     }
 
     [Fact]
-    public void J12_PauseFreezesThePlayerAndSoundSwitchesTheMusic()
+    public void PauseFreezesThePlayerAndSoundSwitchesTheMusic()
     {
         StartGame();
         ClearTrack();
@@ -180,7 +180,7 @@ public class GameSceneTests : Session
     }
 
     [Fact]
-    public void J13_GameOverAddsTheRoundsCoinsAndOffersTheVideoEveryThirdTime()
+    public void GameOverAddsTheRoundsCoinsAndOffersTheVideoEveryThirdTime()
     {
         File.WriteAllText(prefs, "Coin=1400\n");
         StartGame();
@@ -204,7 +204,7 @@ public class GameSceneTests : Session
     }
 
     [Fact]
-    public void J14_TheGameOverVideoDoublesTheRoundsCoinsOnce()
+    public void TheGameOverVideoDoublesTheRoundsCoinsOnce()
     {
         StartGame();
         WaitFor(() => Named("WatchVideoWindow").activeSelf);
@@ -219,7 +219,7 @@ public class GameSceneTests : Session
     }
 
     [Fact]
-    public void J15_RestartGivesAFreshRunAndMainMenuTheMenuWithoutLoading()
+    public void RestartGivesAFreshRunAndMainMenuTheMenuWithoutLoading()
     {
         StartGame();
         PlayerController first = Player;

@@ -6,7 +6,7 @@ using Xunit;
 public class MainSceneTests : Session
 {
     [Fact]
-    public void J1_LaunchRestoresSavedDataAndShowsTheLoadingWindowFor5Seconds()
+    public void LaunchRestoresSavedDataAndShowsTheLoadingWindowFor5Seconds()
     {
         File.WriteAllText(prefs, "Coin=777\nBestDistance=42\nOpenCharaters2=1\n");
         Launch();
@@ -24,7 +24,7 @@ public class MainSceneTests : Session
     }
 
     [Fact]
-    public void J2_DraggingSnapsToTheNearestCharacterAndStylesItsButton()
+    public void DraggingSnapsToTheNearestCharacterAndStylesItsButton()
     {
         Launch();
         Do("wait 5.5", "drag -2", "wait 1");
@@ -41,7 +41,7 @@ public class MainSceneTests : Session
     }
 
     [Fact]
-    public void J3_PlayOnALockedCharacterBuysItWhenTheCoinsSuffice()
+    public void PlayOnALockedCharacterBuysItWhenTheCoinsSuffice()
     {
         File.WriteAllText(prefs, "Coin=2000\n");
         Launch();
@@ -58,7 +58,7 @@ public class MainSceneTests : Session
     }
 
     [Fact]
-    public void J4_PlayOnAnUnlockedCharacterLoadsTheGameWithItsHead()
+    public void PlayOnAnUnlockedCharacterLoadsTheGameWithItsHead()
     {
         File.WriteAllText(prefs, "OpenCharaters3=1\n");
         Launch();
@@ -72,7 +72,7 @@ public class MainSceneTests : Session
     }
 
     [Fact]
-    public void J5_WatchingTheMenuVideoAdds500CoinsOnce()
+    public void WatchingTheMenuVideoAdds500CoinsOnce()
     {
         Launch();
         Do("wait 5.5", "tap WatchVideo");
@@ -89,7 +89,7 @@ public class MainSceneTests : Session
     }
 
     [Fact]
-    public void J20_KeyDDeletesAllSavedDataInBothScenes()
+    public void KeyDDeletesAllSavedDataInBothScenes()
     {
         File.WriteAllText(prefs, "Coin=5\n");
         Launch();

@@ -11,7 +11,7 @@ using Xunit;
 public class ServicesTests : Session
 {
     [Fact]
-    public void J16_ABannerInMainOnlyAndAdsReloadAfterEveryCall()
+    public void ABannerInMainOnlyAndAdsReloadAfterEveryCall()
     {
         Launch();
         Assert.Equal(1, Count("Banner banner-unit shown at Bottom"));
@@ -30,14 +30,14 @@ public class ServicesTests : Session
     }
 
     [Fact]
-    public void J17_PushStartsWithItsAppId()
+    public void PushStartsWithItsAppId()
     {
         Launch();
         Assert.Equal(1, Count("Push registered for app push-app-id"));
     }
 
     [Fact]
-    public void J18_OneScreenViewPerSceneNamedAfterIt()
+    public void OneScreenViewPerSceneNamedAfterIt()
     {
         Launch();
         Do("wait 5.5", "tap Play", "wait 0.6");
@@ -46,7 +46,7 @@ public class ServicesTests : Session
     }
 
     [Fact]
-    public void J19_MoreGamesShowsTheDownloadedIconsAndHandsTheLinkOn()
+    public void MoreGamesShowsTheDownloadedIconsAndHandsTheLinkOn()
     {
         TcpListener server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
