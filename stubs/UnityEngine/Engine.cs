@@ -63,14 +63,14 @@ namespace UnityEngine
         {
             keyDown = keyPressed;
             keyPressed = null;
-            foreach (MonoBehaviour b in Live())
+            foreach (MonoBehaviour b in Live<MonoBehaviour>())
             {
                 Wake(b);
                 if (!b.started) { b.started = true; Send(b, "Start"); }
             }
-            foreach (MonoBehaviour b in Live()) Send(b, "FixedUpdate");
+            foreach (MonoBehaviour b in Live<MonoBehaviour>()) Send(b, "FixedUpdate");
             Physics2D.Step(Time.deltaTime);
-            foreach (MonoBehaviour b in Live()) Send(b, "Update");
+            foreach (MonoBehaviour b in Live<MonoBehaviour>()) Send(b, "Update");
             foreach (Routine r in routines.ToArray())
             {
                 if (r.owner.destroyed) routines.Remove(r);
@@ -82,12 +82,13 @@ namespace UnityEngine
             keyDown = null;
         }
 
-        static IEnumerable<MonoBehaviour> Live()
+        /// <summary>The enabled behaviours of type T on active objects in the scene.</summary>
+        internal static IEnumerable<T> Live<T>() where T : Behaviour
         {
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.activeInHierarchy)
                     foreach (Component c in go.components.ToArray())
-                        if (c is MonoBehaviour b && b.enabled && !b.destroyed) yield return b;
+                        if (c is T b && b.enabled && !b.destroyed) yield return b;
         }
 
         internal static void Send(MonoBehaviour b, string name, params object[] args)
@@ -172,7 +173,7 @@ namespace UnityEngine
             activeScene = sceneToLoad;
             sceneToLoad = null;
             Builders[activeScene]();
-            foreach (MonoBehaviour b in Live()) Wake(b);
+            foreach (MonoBehaviour b in Live<MonoBehaviour>()) Wake(b);
         }
     }
 

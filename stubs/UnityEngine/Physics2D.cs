@@ -3,6 +3,7 @@
 // the collision and trigger messages sent to the body's scripts, Raycast and OverlapCircle.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -53,15 +54,7 @@ namespace UnityEngine
     {
         const float Gravity = -9.81f, Skin = 0.01f, Eps = 1e-4f;
 
-        static List<Collider2D> Colliders()
-        {
-            var all = new List<Collider2D>();
-            foreach (GameObject go in Engine.objects)
-                if (!go.destroyed && go.activeInHierarchy)
-                    foreach (Component c in go.components)
-                        if (c is Collider2D col && col.enabled && !col.destroyed) all.Add(col);
-            return all;
-        }
+        static List<Collider2D> Colliders() { return Engine.Live<Collider2D>().ToList(); }
 
         static bool Overlap(Collider2D a, Collider2D b, float margin)
         {
