@@ -39,8 +39,7 @@ public class ServicesTests : Session
     [Fact]
     public void OneScreenViewPerSceneNamedAfterIt()
     {
-        Launch();
-        Do("wait 5.5", "tap Play", "wait 0.6");
+        StartGame();
         Assert.Equal(1, Count("Screen view: Main"));
         Assert.Equal(1, Count("Screen view: Game"));
     }
